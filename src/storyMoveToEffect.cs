@@ -1,0 +1,50 @@
+using UnityEngine;
+using LitJson;
+
+public class storyMoveToEffect : storyTimeEffect
+{
+	protected float m_posX;
+	protected float m_posY;
+	public storyMoveToEffect()
+	{
+		m_type = EffectType.moveTo;
+	}
+
+	public storyMoveToEffect(storyMoveToEffect other):base(other)
+	{
+		m_posX = other.PosX;
+		m_posY = other.PosY;
+	}
+
+	public float PosX {
+		get {return m_posX;}
+	}
+
+	public float PosY 
+	{
+		get { return m_posY;}
+	}
+
+	public override storyBaseEffect clone ()
+	{
+		return new storyMoveToEffect(this);
+	}
+
+	public override void initData(JsonData jsData)
+	{
+		base.initData(jsData);
+		// "pos" must be a string "x,y". With fewer than two parts the indexing throws, and extra
+		// parts are ignored.
+		string pos = (string)jsData["pos"];
+		string[] poses = pos.Split(',');
+		// Both coordinates go through keepSize.screenPoxX before they are stored.
+		m_posX = keepSize.screenPoxX(float.Parse(poses[0]));
+		m_posY = keepSize.screenPoxX(float.Parse(poses[1]));
+	}
+	
+	public override AcAction createUIEffect ()
+	{
+		return new AcMoveTo(DurationTime, PosX, PosY);
+	}
+	
+}
