@@ -152,7 +152,7 @@ public class lGameObject : MonoBehaviour
                         setInerJump(true, ef.JumpEffectSpeed, ef.JumpEffectDuration, m_inerJumpDelay);
                     break;
                     case itemEffect.EffectType.scale:
-                         setIInerScale(true, ef.ScaleEffectSpeedX, ef.ScaleEffectSpeedY, ef.ScaleEffectSpeedZ, ef.ScaleEffectMin, ef.ScaleEffectMax);
+                         setIInerScale(true, ef.ScaleEffectSpeedX, ef.ScaleEffectSpeedY, ef.ScaleEffectSpeedZ, ef.ScaleEffectMax, ef.ScaleEffectMin);
                     break;
                     case itemEffect.EffectType.rotation:
                          setInerRotate(true, ef.RotateEffectSpeedX, ef.RotateEffectSpeedY, ef.RotateEffectSpeedZ);

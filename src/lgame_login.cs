@@ -25,6 +25,8 @@ public class lgame_login : sceneBase{
 		soundManager.stopBgMusic ();
 		// Stopped first so the title track restarts from the beginning.
 		soundManager.StartBgMusic ("title", -1);
+		m_checking = lgameDatas.Instance.debugFlag;
+		checkList = new List<string> ();
 	}
 
 	override protected void sceneUpdate(){

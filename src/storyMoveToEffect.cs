@@ -37,9 +37,8 @@ public class storyMoveToEffect : storyTimeEffect
 		// parts are ignored.
 		string pos = (string)jsData["pos"];
 		string[] poses = pos.Split(',');
-		// Both coordinates go through keepSize.screenPoxX before they are stored.
 		m_posX = keepSize.screenPoxX(float.Parse(poses[0]));
-		m_posY = keepSize.screenPoxX(float.Parse(poses[1]));
+		m_posY = keepSize.screedPosY(float.Parse(poses[1]));
 	}
 	
 	public override AcAction createUIEffect ()

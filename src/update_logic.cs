@@ -116,7 +116,11 @@ public class update_logic : MonoBehaviour
 		case update_step.dl_rec_pack:
 			checkDlPack();
 			break;
+		case update_step.dl_apk:
+			dlApkCheck();
+			break;
 		case update_step.uzip_res_pack:
+			//x
 			break;	
 		}
 	}
@@ -578,11 +582,11 @@ public class update_logic : MonoBehaviour
 	}
 
 	public void dlPack(bool newStart = false){
-		string localZip = FileUtil.instance.pathCat(FileUtil.instance.writablePath(),localFileName(litJson.stringValue(m_versionDlInfo,"name",string.Empty)));
+		localPack = FileUtil.instance.pathCat(FileUtil.instance.writablePath(),localFileName(litJson.stringValue(m_versionDlInfo,"name",string.Empty)));
 
 		string url = string.Format(gameRunTimeConfig.instance.getStringConfig("resource_url",string.Empty),resExt,litJson.stringValue(m_versionDlInfo,"name",string.Empty));
 
-		m_httpdownload.start(url,localZip);				
+		m_httpdownload.start(url,localPack);				
 		//UI
 		m_scene.setDoing("downloading pack resource ");
 		m_scene.setNote(m_httpdownload.process.ToString()+"%");
@@ -623,6 +627,14 @@ public class update_logic : MonoBehaviour
 	}
 
 	void uzipPackCheck() {
+		try {
+			System.IO.Compression.ZipFile.ExtractToDirectory(localPack, FileUtil.instance.getStreamingAssetsPath(string.Empty), true);
+		} catch(System.Exception e) {
+			uzipPackFailed(e.Message);
+			return;
+		}
+		uzipPackSucc();
+		m_scene.setResVersion(unityGameConfig.instance.ResVersion);
 	}
 	
 	void uzipPackSucc() {
@@ -633,6 +645,8 @@ public class update_logic : MonoBehaviour
 	}
 
 	void uzipPackFailed(string error = "") {
+		m_step = update_step.ask_retry_server;
+		m_scene.askReDLPack(error);
 	}
 		
 	void updateFinish(){

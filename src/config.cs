@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class config {
+
+	public enum gameSceneStep
+	{
+		fadeIn,
+		game,
+		fadeOut,
+		finished
+	};
+}
