@@ -15,6 +15,11 @@ public static class Host
 
     public static string title = "";
 
+    /// <summary>
+    /// Frames take their real time, so background downloads advance as they would in the game.
+    /// </summary>
+    public static bool realTime;
+
     public static bool quitting
     {
         get { return EngineHost.QuitRequested; }
@@ -99,6 +104,10 @@ public static class Host
                 for (int i = 0; i < frames && !quitting; ++i)
                 {
                     EngineHost.RunFrame(frameTime);
+                    if (realTime)
+                    {
+                        System.Threading.Thread.Sleep((int)(frameTime * 1000));
+                    }
                 }
                 break;
             case "click":

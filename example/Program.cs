@@ -32,6 +32,7 @@ public static class Program
             data = Host.findSources();
         }
 
+        Host.realTime = true;
         Host.setup(Path.GetFullPath(data), Path.Combine(Path.GetTempPath(), "lgame_host"), title);
         Host.loadScene(scene);
         string line;

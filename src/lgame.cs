@@ -60,8 +60,9 @@ public class lgame : sceneBase
 
     protected override void sceneStart()
     {
-        base.sceneStart();
+        // The session (and with it the fade settings) is taken before the fade-in starts.
         lgameManager.instance().LGame = this;
+        base.sceneStart();
         m_transform = gameObject.transform;
 
         lgameDatas.Instance.initGameBg(m_currentSession.gameBgImage);

@@ -56,9 +56,9 @@ public class lgame_story : sceneBase
 
 	protected override void sceneStart ()
 	{
+		lgameManager.instance().LGameStory = this;
 		base.sceneStart ();
 		UnityEngine.Debug.Log ("game_story start");
-		lgameManager.instance().LGameStory = this;
 		// With no story data assigned, the scene loads the test asset as debug data and finishes
 		// at once with startGame instead of playing anything.
 		if (m_currentStoryData == null) {

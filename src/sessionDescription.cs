@@ -23,8 +23,14 @@ public class sessionDescription {
 			return failed("json parse failed", name, check);
 		sessionData sData = null;
 		string uiType = litJson.stringValue(jsData, "uiType");
-		if (uiType == "story")
-			sData = createStoryData(jsData);
+		if (uiType == "story") {
+			// a malformed value (a bad number, a missing part) makes the file unreadable
+			try {
+				sData = createStoryData(jsData);
+			} catch (System.Exception e) {
+				return failed(e.Message, name, check);
+			}
+		}
 		else if (uiType == "normal")
 			sData = createNormalData(jsData);
 		else

@@ -120,7 +120,7 @@ public class update_logic : MonoBehaviour
 			dlApkCheck();
 			break;
 		case update_step.uzip_res_pack:
-			//x
+			uzipPackCheck();
 			break;	
 		}
 	}

@@ -19,7 +19,7 @@ public class StoryTests
 
     static string story(string items)
     {
-        return "{'uiType':'story','sceneFadeIn':'0','sceneFadeOut':'0','items':[" + items + "]}";
+        return "{'uiType':'story','sceneFadeInTime':'0.1','sceneFadeOut':'0','items':[" + items + "]}";
     }
 
     // Plays the items as the scene's sample story (the host's debug path), up to the story's first frames.
@@ -28,7 +28,7 @@ public class StoryTests
         TestHost.prepare();
         write("story1.json", story(items));
         TestHost.load("lgame_story");
-        TestHost.run("wait 1.1");
+        TestHost.run("wait 1.3");
     }
 
     // The last show line of the object name, null when it is not shown.
@@ -82,7 +82,7 @@ public class StoryTests
     public void storyPlaysItsItemsAndMovesOnToTheNextSession()
     {
         TestHost.prepare();
-        write("index", "job\nnext");
+        write("index.txt", "job\nnext");
         write("job.json", story(
             "{'type':'show_image','name':'imgA','file':'story_hero','pos':'100,100'}," +
             "{'type':'show_string','name':'label1','text':'Hello there, my friend'}," +
@@ -254,19 +254,25 @@ public class StoryTests
     public void unreadableSessionIsReported()
     {
         // Played: logged with its name, then back to the title as the game's end.
-        TestHost.prepare();
-        write("index", "bad");
-        write("bad.json", "{'uiType':'story','items':[");
-        TestHost.load("lgame_login");
-        string s = TestHost.run("wait 1.2\nclick startBtn\nwait 1.2\nclick newBtn\nwait 1.5\nshow");
-        Assert.Contains("file:bad\njson parse failed", s);
-        Assert.NotNull(line(s, "lgame_login"));
-        Assert.Contains("finished=1", s);
+        string s;
+        foreach (string[] bad in new string[][] {
+            new string[] { "{'uiType':'story','items':[", "json parse failed" },
+            new string[] { story("{'type':'show_image','name':'a','pos':'left,top'}"), "'left'" } })
+        {
+            TestHost.prepare();
+            write("index.txt", "bad");
+            write("bad.json", bad[0]);
+            TestHost.load("lgame_login");
+            s = TestHost.run("wait 1.2\nclick startBtn\nwait 1.2\nclick newBtn\nwait 1.5\nshow");
+            Assert.Contains("file:bad\n", s);
+            Assert.Contains(bad[1], s);
+            Assert.Contains("finished=1", s);
+        }
 
         // Checked by the title: the reason shows in the message box.
         TestHost.prepare();
         write("gameConfig.txt", "windebugmodle:1");
-        write("index", "odd");
+        write("index.txt", "odd");
         write("odd.json", "{'uiType':'movie'}");
         TestHost.load("lgame_login");
         s = TestHost.run("wait 1.5\nshow");

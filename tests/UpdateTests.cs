@@ -81,11 +81,12 @@ public class UpdateTests : IDisposable
         TestHost.load("update");
     }
 
-    // The downloads run on their own task: frames go on in real time until the GUI shows text.
+    // The downloads run on their own task: frames go on in real time until the GUI shows text (20 s at most).
     static string waitFor(string text)
     {
         string shown = "";
-        for (int i = 0; i < 200 && !shown.Contains(text); ++i)
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!shown.Contains(text) && watch.Elapsed.TotalSeconds < 20)
         {
             Thread.Sleep(20);
             shown = TestHost.run("wait 0.1\nshow");
