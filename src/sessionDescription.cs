@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Collections.Generic;
 
 /// <summary>
 /// Reads a session file (JSON) into its sessionData: a story or a normal level, by "uiType".
@@ -21,23 +22,17 @@ public class sessionDescription {
 		JsonData jsData = litJson.getJson(data);
 		if (jsData == null)
 			return failed("json parse failed", name, check);
-		sessionData sData = null;
 		string uiType = litJson.stringValue(jsData, "uiType");
-		if (uiType == "story") {
-			// a malformed value (a bad number, a missing part) makes the file unreadable
-			try {
-				sData = createStoryData(jsData);
-			} catch (System.Exception e) {
-				return failed(e.Message, name, check);
-			}
+		// a malformed value (a bad number, a missing part) makes the file unreadable
+		try {
+			if (uiType == "story")
+				return createStoryData(jsData);
+			if (uiType == "normal")
+				return createNormalData(jsData);
+		} catch (System.Exception e) {
+			return failed(e.Message, name, check);
 		}
-		else if (uiType == "normal")
-			sData = createNormalData(jsData);
-		else
-			return failed("unknown uiType:" + uiType, name, check);
-		if (sData == null)
-			return failed("read " + uiType + " data failed", name, check);
-		return sData;
+		return failed("unknown uiType:" + uiType, name, check);
 	}
 
 	protected sessionData failed(string reason, string name, bool check) {
@@ -126,64 +121,58 @@ public class sessionDescription {
 	// normal levels
 	protected sesstionNormalData createNormalData(JsonData jsData) {
 		sesstionNormalData sData = new sesstionNormalData();
-		// a malformed value (a number, a list, a target without "ret") makes the file unreadable
-		try {
-			AreaHelp area = AreaHelp.Instance;
-			if (litJson.have(jsData, "areaRect")) {
-				Rect r = rectValue(jsData, "areaRect");
-				sData.areaRect = new Rect(area.gameAreaX(r.x), area.gameAreaY(r.y), area.gameAreaWidth(r.width), area.gameAreaHeight(r.height));
-			}
-			if (litJson.have(jsData, "gameAreaOnScreen"))
-				sData.gameAreaOnScreen = rectValue(jsData, "gameAreaOnScreen");
-			if (litJson.have(jsData, "controlRect"))
-				sData.controlRect = rectValue(jsData, "controlRect");
-			sData.startX = area.gameAreaX(litJson.flatValue(jsData, "startX", keepSize.m_designWidth / 2));
-			sData.startY = area.gameAreaY(litJson.flatValue(jsData, "startY", keepSize.m_designHeight / 2));
-			sData.title = litJson.stringValue(jsData, "title", sData.title);
-			sData.icon = litJson.stringValue(jsData, "icon", sData.icon);
-			sData.playerImageName = litJson.stringValue(jsData, "playerImageName", sData.playerImageName);
-			sData.moveSpeed = litJson.flatValue(jsData, "moveSpeed", sData.moveSpeed);
-			sData.gameBgImage = litJson.stringValue(jsData, "gameBgImage", string.Empty);
-			sData.sceneFadeIn = litJson.intValue(jsData, "sceneFadeIn", 1) == 1;
-			sData.sceneFadeInTime = litJson.flatValue(jsData, "sceneFadeInTime", 1.0f);
-			sData.sceneFadeOut = litJson.intValue(jsData, "sceneFadeOut", 1) == 1;
-			sData.sceneFadeOutTime = litJson.flatValue(jsData, "sceneFadeOutTime", 1.0f);
-			sData.gameBgMusic = litJson.stringValue(jsData, "gameBgMusic", string.Empty);
-			sData.itemTouchDefaultAudio = litJson.stringValue(jsData, "itemTouchDefaultAudio", string.Empty);
-
-			System.Collections.Generic.List<sessionTarget> targets = new System.Collections.Generic.List<sessionTarget>();
-			if (litJson.have(jsData, "target")) {
-				JsonData ts = jsData["target"];
-				for (int i = 0; i < ts.Count; i++) {
-					sessionTarget t = null;
-					switch (litJson.stringValue(ts[i], "type")) {
-					case "time_out": t = new sessionTimeOutTarget(); sData.haveTargetFlag |= (int)sesstionNormalData.haveTargetType.TimeOut; break;
-					case "out_area": t = new sessionOutAreaTarget(); sData.haveTargetFlag |= (int)sesstionNormalData.haveTargetType.AreaCheck; break;
-					case "check_index": t = new sessionIndexTarget(); sData.haveTargetFlag |= (int)sesstionNormalData.haveTargetType.IndexCheck; break;
-					default:
-						Debug.Log("unknown target type:" + litJson.stringValue(ts[i], "type"));
-						continue;
-					}
-					t.initTarget(ts[i]);
-					targets.Add(t);
-				}
-			}
-			sData.target = targets.ToArray();
-
-			System.Collections.Generic.List<sessionItem> items = new System.Collections.Generic.List<sessionItem>();
-			if (litJson.have(jsData, "data")) {
-				JsonData ds = jsData["data"];
-				for (int i = 0; i < ds.Count; i++) {
-					sessionItem item = createNormalItem(ds[i]);
-					if (item != null)
-						items.Add(item);
-				}
-			}
-			sData.data = items.ToArray();
-		} catch (System.Exception e) {
-			Debug.LogError(e.Message);
-			return null;
+		AreaHelp area = AreaHelp.Instance;
+		if (litJson.have(jsData, "areaRect")) {
+			Rect r = rectValue(jsData, "areaRect");
+			sData.areaRect = new Rect(area.gameAreaX(r.x), area.gameAreaY(r.y), area.gameAreaWidth(r.width), area.gameAreaHeight(r.height));
 		}
+		if (litJson.have(jsData, "gameAreaOnScreen"))
+			sData.gameAreaOnScreen = rectValue(jsData, "gameAreaOnScreen");
+		if (litJson.have(jsData, "controlRect"))
+			sData.controlRect = rectValue(jsData, "controlRect");
+		sData.startX = area.gameAreaX(litJson.flatValue(jsData, "startX", keepSize.m_designWidth / 2));
+		sData.startY = area.gameAreaY(litJson.flatValue(jsData, "startY", keepSize.m_designHeight / 2));
+		sData.title = litJson.stringValue(jsData, "title", sData.title);
+		sData.icon = litJson.stringValue(jsData, "icon", sData.icon);
+		sData.playerImageName = litJson.stringValue(jsData, "playerImageName", sData.playerImageName);
+		sData.moveSpeed = litJson.flatValue(jsData, "moveSpeed", sData.moveSpeed);
+		sData.gameBgImage = litJson.stringValue(jsData, "gameBgImage", string.Empty);
+		sData.sceneFadeIn = litJson.intValue(jsData, "sceneFadeIn", 1) == 1;
+		sData.sceneFadeInTime = litJson.flatValue(jsData, "sceneFadeInTime", 1.0f);
+		sData.sceneFadeOut = litJson.intValue(jsData, "sceneFadeOut", 1) == 1;
+		sData.sceneFadeOutTime = litJson.flatValue(jsData, "sceneFadeOutTime", 1.0f);
+		sData.gameBgMusic = litJson.stringValue(jsData, "gameBgMusic", string.Empty);
+		sData.itemTouchDefaultAudio = litJson.stringValue(jsData, "itemTouchDefaultAudio", string.Empty);
+
+		List<sessionTarget> targets = new List<sessionTarget>();
+		if (litJson.have(jsData, "target")) {
+			JsonData ts = jsData["target"];
+			for (int i = 0; i < ts.Count; i++) {
+				sessionTarget t = null;
+				switch (litJson.stringValue(ts[i], "type")) {
+				case "time_out": t = new sessionTimeOutTarget(); sData.haveTargetFlag |= (int)sesstionNormalData.haveTargetType.TimeOut; break;
+				case "out_area": t = new sessionOutAreaTarget(); sData.haveTargetFlag |= (int)sesstionNormalData.haveTargetType.AreaCheck; break;
+				case "check_index": t = new sessionIndexTarget(); sData.haveTargetFlag |= (int)sesstionNormalData.haveTargetType.IndexCheck; break;
+				default:
+					Debug.Log("unknown target type:" + litJson.stringValue(ts[i], "type"));
+					continue;
+				}
+				t.initTarget(ts[i]);
+				targets.Add(t);
+			}
+		}
+		sData.target = targets.ToArray();
+
+		List<sessionItem> items = new List<sessionItem>();
+		if (litJson.have(jsData, "data")) {
+			JsonData ds = jsData["data"];
+			for (int i = 0; i < ds.Count; i++) {
+				sessionItem item = createNormalItem(ds[i]);
+				if (item != null)
+					items.Add(item);
+			}
+		}
+		sData.data = items.ToArray();
 		return sData;
 	}
 
@@ -234,7 +223,7 @@ public class sessionDescription {
 	}
 
 	protected itemEffect[] createItemEffects(JsonData jsData, string key) {
-		System.Collections.Generic.List<itemEffect> effects = new System.Collections.Generic.List<itemEffect>();
+		List<itemEffect> effects = new List<itemEffect>();
 		if (litJson.have(jsData, key)) {
 			JsonData es = jsData[key];
 			for (int i = 0; i < es.Count; i++) {

@@ -147,8 +147,9 @@ namespace UnityEngine
         internal void Advance(float dt)
         {
             if (!m_playing || loop) return;
-            m_time += dt;
+            // the frame in which the clip ran out stops it; a clip played in this frame starts now
             if (clip == null || m_time >= clip.length) m_playing = false;
+            m_time += dt;
         }
     }
 }
