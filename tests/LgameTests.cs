@@ -61,7 +61,7 @@ public class LgameTests
     }
 
     [Fact]
-    public void RockerMovesThePlayerThroughBothItemsAndTheIndexGoalStartsTheNextSession()
+    public void rockerMovesThePlayerThroughBothItemsAndTheIndexGoalStartsTheNextSession()
     {
         TestHost.prepare();
         File.AppendAllText(Path.Combine(dataDir(), "index.txt"), "\nlevel2");
@@ -86,7 +86,7 @@ public class LgameTests
     }
 
     [Fact]
-    public void IndexGoalChecksTheOrderTheSetAndTheAtList()
+    public void indexGoalChecksTheOrderTheSetAndTheAtList()
     {
         string a = item("a", 120, 600), b = item("b", 520, 600);
         string inOrder = """{"type":"check_index","data":"a,b","ret":"success,won","default":"failed,lost"}""";
@@ -120,7 +120,7 @@ public class LgameTests
     }
 
     [Fact]
-    public void TimeOutAndOutAreaGoalsEndTheLevel()
+    public void timeOutAndOutAreaGoalsEndTheLevel()
     {
         // Success goes on to the next session of the index; failure plays the same one again.
         play(level("t", """{"type":"time_out","data":"0.3","ret":"success"}"""));
@@ -148,7 +148,7 @@ public class LgameTests
     }
 
     [Fact]
-    public void TouchesRecordIdsPlaySoundsAddNotesAndApplyTheirResults()
+    public void touchesRecordIdsPlaySoundsAddNotesAndApplyTheirResults()
     {
         lgame game = play(level("t", "", item("n", 120, 600) + "," + item("u", 520, 600, ""","touchResult":"untouchable" """)
             + "," + item("r", 320, 800, ""","touchResult":"resetPlayer","touchAudio":"title" """)));
@@ -176,7 +176,7 @@ public class LgameTests
     }
 
     [Fact]
-    public void ItemEffectsMoveScaleTurnAndFadeTheirObjects()
+    public void itemEffectsMoveScaleTurnAndFadeTheirObjects()
     {
         play(level("t", "",
             item("m", 100, 900, ""","effects":[{"type":"move","pos0":"100,900","pos1":"200,900","time":"1"}]""") + "," +
@@ -204,7 +204,7 @@ public class LgameTests
     }
 
     [Fact]
-    public void InnerEffectsJumpTurnScaleAndFadeEachCharacter()
+    public void innerEffectsJumpTurnScaleAndFadeEachCharacter()
     {
         string iner = ""","inerEffects":[{"type":"jump","duration":"1","speed":"2"},{"type":"rotation","speed":"0,0,90"},"""
             + """{"type":"scale","duration":"0.5,2","speed":"1,1,0"},{"type":"alpha","duration":"0,255","speed":"255"}]""";
@@ -232,7 +232,7 @@ public class LgameTests
     }
 
     [Fact]
-    public void NormalDataTurnsDesignUnitsAndListsIntoTheSession()
+    public void normalDataTurnsDesignUnitsAndListsIntoTheSession()
     {
         TestHost.prepare();
         string json = """
