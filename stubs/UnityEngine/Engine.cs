@@ -62,16 +62,6 @@ namespace UnityEngine
             return true;
         }
 
-        internal static bool Send(GameObject g, string name, object value)
-        {
-            bool any = false;
-            foreach (Component c in g.m_components.ToArray())
-                if (c is MonoBehaviour && !c.m_destroyed)
-                    any |= value == null ? Call((MonoBehaviour)c, name) || Call((MonoBehaviour)c, name, new object[] { null })
-                                         : Call((MonoBehaviour)c, name, value);
-            return any;
-        }
-
         /// <summary>Awake, once, on every behaviour of the live part of this subtree.</summary>
         internal static void AwakeTree(GameObject g)
         {

@@ -29,8 +29,6 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
-            Time.frameCount++;
             GUI.s_pressNow = GUI.s_pressNext;
             GUI.s_pressNext = new HashSet<string>();
             Engine.RunStarts();
@@ -78,8 +76,6 @@ namespace UnityEngine
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Application.targetFrameRate = -1;
             Time.deltaTime = 0;
-            Time.time = 0;
-            Time.frameCount = 0;
             QuitRequested = false;
         }
 

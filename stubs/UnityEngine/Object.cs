@@ -15,7 +15,6 @@ namespace UnityEngine
         public string name { get { return GetName(); } set { SetName(value); } }
         internal virtual string GetName() { return m_name; }
         internal virtual void SetName(string value) { m_name = value; }
-        public int GetInstanceID() { return m_id; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -131,26 +130,6 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
             return null;
         }
-        public T GetComponentInChildren<T>()
-        {
-            T t = GetComponent<T>();
-            if (t != null) return t;
-            foreach (Transform child in m_transform.m_children)
-            {
-                t = child.gameObject.GetComponentInChildren<T>();
-                if (t != null) return t;
-            }
-            return default(T);
-        }
-
-        /// <summary>Calls the named method on every MonoBehaviour of this object.</summary>
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value)
-        {
-            if (!Engine.Send(this, methodName, value))
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
         /// <summary>The first live object with that name.</summary>
         public static GameObject Find(string name)
         {
@@ -169,10 +148,7 @@ namespace UnityEngine
         internal override void SetName(string value) { m_gameObject.name = value; }
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-        public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

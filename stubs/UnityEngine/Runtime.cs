@@ -47,15 +47,12 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
     public static class Debug
     {
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
         public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-        public static void LogWarning(object message) { Console.Out.WriteLine(Text(message)); }
         public static void LogError(object message) { Console.Error.WriteLine(Text(message)); }
     }
 
