@@ -129,9 +129,7 @@ public static class LgameScene
 
     static RectTransform rect(string name, Transform parent, Vector2 pos, Vector2 size)
     {
-        GameObject go = new GameObject(name);
-        RectTransform t = go.AddComponent<RectTransform>();
-        t.SetParent(parent);
+        RectTransform t = (RectTransform)Common.uiObject(name, parent).transform;
         t.anchoredPosition = pos;
         t.sizeDelta = size;
         return t;

@@ -53,13 +53,12 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method if the behaviour has it; an exception is logged, as the engine does.</summary>
-        internal static bool Call(MonoBehaviour mb, string name, params object[] args)
+        internal static void Call(MonoBehaviour mb, string name, params object[] args)
         {
             MethodInfo m = FindMethod(mb.GetType(), name, args.Length);
-            if (m == null) return false;
+            if (m == null) return;
             try { m.Invoke(mb, args); }
             catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
-            return true;
         }
 
         /// <summary>Awake, once, on every behaviour of the live part of this subtree.</summary>
