@@ -21,7 +21,7 @@ public class UIBaseItem : MonoBehaviour
 
     protected List<AcAction> m_actions = new List<AcAction>();
 
-    protected void Start()
+    protected void Awake()
     {
         startItem();
     }

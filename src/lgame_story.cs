@@ -366,10 +366,7 @@ public class lgame_story : sceneBase
 		for (int i = 0; i < len; i++) {
 			if (m_UIItems.ContainsKey (item.m_targets [i])) {
 				UIBaseItem item_ui = m_UIItems [item.m_targets [i]];
-				// Only a true Activity is passed on; an item with Activity false changes nothing.
-				if (item.Activity) {
-					item_ui.setAllActionActivity (item.Activity);
-				}
+				item_ui.setAllActionActivity (item.Activity);
 			}
 		}
 		if (item.isFinished ()) {

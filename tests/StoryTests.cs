@@ -23,9 +23,13 @@ public class StoryTests
     }
 
     // Plays the items as the scene's sample story (the host's debug path), up to the story's first frames.
-    static void play(string items)
+    static void play(string items, string storyConfig = null)
     {
         TestHost.prepare();
+        if (storyConfig != null)
+        {
+            write("storyConfig.txt", storyConfig);
+        }
         write("story1.json", story(items));
         TestHost.load("lgame_story");
         TestHost.run("wait 1.3");
@@ -113,15 +117,16 @@ public class StoryTests
     [Fact]
     public void labelRevealsOverTimeThenWaitsForATap()
     {
-        play("{'type':'show_string','name':'l1','text':'abcdefghij'}," +
+        // The configured 0.05 s a character times the first text: 20 characters in 1 s, not the default 3 s.
+        play("{'type':'show_string','name':'l1','text':'abcdefghijklmnopqrst'}," +
             "{'type':'show_string','name':'l2','text':'xyz','show':'0'}," +
-            "{'type':'show_image','name':'after','file':'story_hero'}," + hold);
+            "{'type':'show_image','name':'after','file':'story_hero'}," + hold, "textOneByOneDelay:0.05");
 
-        string s = TestHost.run("wait 0.5\nshow");
-        Assert.Matches("text\"a[b-i]*\"", line(s, "l1"));
+        string s = TestHost.run("wait 0.2\nshow");
+        Assert.Matches("text\"a[b-s]*\"", line(s, "l1"));
 
-        s = TestHost.run("wait 1.5\nshow");
-        Assert.Contains("text\"abcdefghij\"", line(s, "l1"));
+        s = TestHost.run("wait 0.6\nshow");
+        Assert.Contains("text\"abcdefghijklmnopqrst\"", line(s, "l1"));
         Assert.Null(line(s, "l2"));
 
         // Shown whole at once, then waiting again.
@@ -139,7 +144,7 @@ public class StoryTests
         play("{'type':'show_string','name':'l1','text':'abcdefghij'}," +
             "{'type':'show_image','name':'after','file':'story_hero'}," + hold);
 
-        // 0.5 s to count as long, then five times faster: the 1.5 s reveal is over and not waited on.
+        // 0.5 s to count as long, then five times faster: the 1 s reveal is over and not waited on.
         string s = TestHost.run("down tackTouchPanel(Clone) 1 1\nwait 0.9\nshow");
         Assert.Contains("text\"abcdefghij\"", line(s, "l1"));
         Assert.NotNull(line(s, "after"));
@@ -208,20 +213,26 @@ public class StoryTests
     {
         play("{'type':'show_image','name':'a','file':'story_hero','pos':'320,568'}," +
             "{'type':'show_image','name':'b','file':'story_hero','pos':'320,568'}," +
-            "{'type':'add_effect','data':'a,b','effect':[{'type':'moveBy','time':'1','pos':'100,0'}]}," + hold + "," +
-            "{'type':'remove_effect','data':'a'},{'type':'visible','data':'b','visible':'0'}," + hold + "," +
-            "{'type':'visible','data':'b','visible':'1'},{'type':'delete','data':'a'}," + hold);
+            "{'type':'show_image','name':'c','file':'story_hero','pos':'320,568'}," +
+            "{'type':'add_effect','data':'a,b,c','effect':[{'type':'moveBy','time':'1','pos':'100,0'}]}," + hold + "," +
+            "{'type':'remove_effect','data':'a'},{'type':'visible','data':'b','visible':'0'}," +
+            "{'type':'effect_activity','data':'c','active':'0'}," + hold + "," +
+            "{'type':'visible','data':'b','visible':'1'},{'type':'delete','data':'a'}," +
+            "{'type':'effect_activity','data':'c','active':'1'}," + hold);
         TestHost.run("wait 0.4\n" + tap + "\nwait 0.1");
 
-        // a stopped where it was, b hidden (and its effect with it).
+        // a stopped where it was, b hidden (and its effect with it), c's effect held.
         string s = TestHost.run("wait 1\nshow");
         float x = vec(line(s, "a"), "pos")[0];
         Assert.InRange(x, 30, 70);
         Assert.Contains("b (inactive)", s);
+        float held = vec(line(s, "c"), "pos")[0];
+        Assert.InRange(held, 30, 70);
 
-        s = TestHost.run(tap + "\nwait 0.1\nshow");
+        s = TestHost.run(tap + "\nwait 0.3\nshow");
         Assert.Null(line(s, "a"));
         Assert.NotNull(line(s, "b"));
+        Assert.InRange(vec(line(s, "c"), "pos")[0], held + 20, 100);
     }
 
     [Fact]
