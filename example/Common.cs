@@ -56,7 +56,9 @@ public static class Common
         LgameScene.fillPrefabs(d);
 
         GameObject message = EngineHost.Prefab("messagePanel");
-        message.AddComponent<RectTransform>();
+        // Placed from the bottom-left of the message layer, as lgameManager.showMessageBox places it.
+        RectTransform messageRect = message.AddComponent<RectTransform>();
+        messageRect.anchorMin = messageRect.anchorMax = Vector2.zero;
         MessagePanel panel = message.AddComponent<MessagePanel>();
         panel.m_note = label("note", message.transform, "");
         button("okBtn", message.transform, "OK", panel.okBtn);

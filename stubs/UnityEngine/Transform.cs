@@ -120,23 +120,49 @@ namespace UnityEngine
         public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
     }
 
-    /// <summary>anchoredPosition is the local x, y; rect is centred on the pivot, sized by sizeDelta.</summary>
+    /// <summary>anchoredPosition is the local x, y less the anchor point in the parent's rect; rect is
+    /// centred on the pivot, sized by sizeDelta.</summary>
     public class RectTransform : Transform
     {
         internal Vector2 m_sizeDelta = Vector2.zero;
+        internal Vector2 m_anchorMin = new Vector2(0.5f, 0.5f), m_anchorMax = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
 
         internal override void CopyValues(Transform src)
         {
             base.CopyValues(src);
-            if (src is RectTransform) m_sizeDelta = ((RectTransform)src).m_sizeDelta;
+            RectTransform r = src as RectTransform;
+            if (r == null) return;
+            m_sizeDelta = r.m_sizeDelta;
+            m_anchorMin = r.m_anchorMin;
+            m_anchorMax = r.m_anchorMax;
         }
 
+        /// <summary>Between the anchors (the pivot is the centre), in the parent's local space.</summary>
+        Vector2 AnchorPoint()
+        {
+            RectTransform p = m_parent as RectTransform;
+            if (p == null) return Vector2.zero;
+            Rect r = p.rect;
+            return new Vector2(r.x + r.width * (m_anchorMin.x + m_anchorMax.x) / 2, r.y + r.height * (m_anchorMin.y + m_anchorMax.y) / 2);
+        }
+
+        /// <summary>Setting an anchor keeps anchoredPosition.</summary>
+        public Vector2 anchorMin
+        {
+            get { return m_anchorMin; }
+            set { Vector2 a = anchoredPosition; m_anchorMin = value; anchoredPosition = a; }
+        }
+        public Vector2 anchorMax
+        {
+            get { return m_anchorMax; }
+            set { Vector2 a = anchoredPosition; m_anchorMax = value; anchoredPosition = a; }
+        }
         public Vector2 anchoredPosition
         {
-            get { return new Vector2(m_localPosition.x, m_localPosition.y); }
-            set { m_localPosition = new Vector3(value.x, value.y, m_localPosition.z); }
+            get { return new Vector2(m_localPosition.x, m_localPosition.y) - AnchorPoint(); }
+            set { Vector2 p = AnchorPoint() + value; m_localPosition = new Vector3(p.x, p.y, m_localPosition.z); }
         }
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
         public Rect rect { get { return new Rect(-m_sizeDelta.x / 2, -m_sizeDelta.y / 2, m_sizeDelta.x, m_sizeDelta.y); } }
