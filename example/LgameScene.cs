@@ -69,9 +69,8 @@ public static class LgameScene
         ks.m_pos = keepSize.posKeep.MIDDLE_TOP;
         normal_top_panel tp = top.gameObject.AddComponent<normal_top_panel>();
         // From the bar's bottom-left, as normal_top_panel.setIcon places it.
-        RectTransform icon = rect("icon", top, Vector2.zero, new Vector2(80, 80));
+        RectTransform icon = rect("icon", top, new Vector2(50, 50), new Vector2(80, 80));
         icon.anchorMin = icon.anchorMax = Vector2.zero;
-        icon.anchoredPosition = new Vector2(50, 50);
         tp.m_icon = icon.gameObject.AddComponent<Image>();
         tp.m_title = text("title", top, new Vector2(-60, 20), new Vector2(300, 40), "");
         tp.m_noteBgTransform = rect("noteBg", top, new Vector2(0, -25), new Vector2(400, 40));
