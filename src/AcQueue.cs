@@ -22,6 +22,7 @@ public class AcQueue : AcAction{
 	}
 	
 	public override void recover(){
+		base.recover();
 		foreach (AcAction ac in m_actions) {
 			ac.recover();
 		}

@@ -42,14 +42,15 @@ public class AcTimeAction : AcAction {
 				onRepeat();
 				
 				m_delta -= m_duration;
-				// A long frame may skip several whole loops; leftover time carries into the next
-				// loop.
+				// A long frame may skip several whole loops, each still repeated; leftover time
+				// carries into the next loop.
 				while(m_delta > m_duration){
 					m_loops ++;
 					if(m_loops == m_MaxLoops){
 						m_percent = 1.0f;
 						return;
 					}
+					onRepeat();
 					m_delta -= m_duration;
 				}
 				m_percent = m_delta / m_duration;

@@ -1,5 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// A UI Text label that can reveal its string one character at a time; the reveal is driven by
@@ -116,7 +117,7 @@ public class UILebel : UIBaseItem
         {
             // float.Parse throws on a non-numeric config value; null or empty keeps the default
             // delay.
-            s_labelDelay = float.Parse(ds);
+            s_labelDelay = float.Parse(ds, CultureInfo.InvariantCulture);
         }
     }
     protected override void updateItem()
@@ -128,8 +129,8 @@ public class UILebel : UIBaseItem
             {
                 m_showDetale += GameTime.deltaTime;
                 // Visible count is the fraction of elapsed time times length, floored and clamped
-                // so overshooting the duration cannot exceed the string length.
-                m_Text.text = m_string.Substring(0, Mathf.Min(m_string.Length, (int)Mathf.Floor(m_string.Length * m_showDetale / m_showDuration)));
+                // so it stays within 0 and the string length.
+                m_Text.text = m_string.Substring(0, Mathf.Max(0, Mathf.Min(m_string.Length, (int)Mathf.Floor(m_string.Length * m_showDetale / m_showDuration))));
                 // The final frame forces the full string in case flooring left the last character
                 // out.
                 if (m_showDetale >= m_showDuration)

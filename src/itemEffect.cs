@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class itemEffect {
 	public enum EffectType{
@@ -59,12 +60,12 @@ public class itemEffect {
 		_type = EffectType.move;
 		m_data = new float[(int)moveArgv._max];
 		string[] posStr = pos0.Split (',');
-		m_data [(int)moveArgv.x0] = AreaHelp.Instance.gameAreaX( float.Parse (posStr [0]));
-		m_data [(int)moveArgv.y0] = AreaHelp.Instance.gameAreaY( float.Parse (posStr [1]));
+		m_data [(int)moveArgv.x0] = AreaHelp.Instance.gameAreaX( float.Parse (posStr [0], CultureInfo.InvariantCulture));
+		m_data [(int)moveArgv.y0] = AreaHelp.Instance.gameAreaY( float.Parse (posStr [1], CultureInfo.InvariantCulture));
 
 		posStr = pos1.Split (',');
-		m_data [(int)moveArgv.x1] = AreaHelp.Instance.gameAreaX( float.Parse (posStr [0]));
-		m_data [(int)moveArgv.y1] = AreaHelp.Instance.gameAreaY( float.Parse (posStr [1]));
+		m_data [(int)moveArgv.x1] = AreaHelp.Instance.gameAreaX( float.Parse (posStr [0], CultureInfo.InvariantCulture));
+		m_data [(int)moveArgv.y1] = AreaHelp.Instance.gameAreaY( float.Parse (posStr [1], CultureInfo.InvariantCulture));
 		float disX = m_data [(int)moveArgv.x1] - m_data [(int)moveArgv.x0];
 		m_data [(int)moveArgv.sx] = disX / time;
 		disX = m_data [(int)moveArgv.y1] - m_data [(int)moveArgv.y0];
@@ -72,7 +73,7 @@ public class itemEffect {
 		if (recovery == null || recovery == string.Empty)
 			m_data [(int)moveArgv.r] = 1;
 		else
-			m_data [(int)moveArgv.r] = float.Parse (recovery);
+			m_data [(int)moveArgv.r] = float.Parse (recovery, CultureInfo.InvariantCulture);
 	}
 	public float MoveEffectPosX0{
 		get{
@@ -264,8 +265,8 @@ public class itemEffect {
 		_type = EffectType.alpha;
 		m_data = new float[(int)alphaArgv._max];
 		string[] mm = duration.Split (',');
-		float d0 = float.Parse (mm [0]) / 255f;
-		float d1 = float.Parse (mm [1]) / 255f;
+		float d0 = float.Parse (mm [0], CultureInfo.InvariantCulture) / 255f;
+		float d1 = float.Parse (mm [1], CultureInfo.InvariantCulture) / 255f;
 		if (d0 < d1) {
 			m_data [(int)alphaArgv.min] = d0;
 			m_data [(int)alphaArgv.max] = d1;
@@ -318,8 +319,8 @@ public class itemEffect {
 		m_data = new float[(int)scaleArgv._max];
 
 		string[] sd = duration.Split (',');
-		float d0 = float.Parse (sd [0]);
-		float d1 = float.Parse (sd [1]);
+		float d0 = float.Parse (sd [0], CultureInfo.InvariantCulture);
+		float d1 = float.Parse (sd [1], CultureInfo.InvariantCulture);
 		if (d0 < d1) {
 			m_data [(int)scaleArgv.min] = d0;
 			m_data [(int)scaleArgv.max] = d1;
@@ -329,9 +330,9 @@ public class itemEffect {
 		}
 
 		string[] ss = speed.Split (',');
-		m_data [(int)scaleArgv.sx] = float.Parse (ss [0]);
-		m_data [(int)scaleArgv.sy] = float.Parse (ss [1]);
-		m_data [(int)scaleArgv.sz] = float.Parse (ss [2]);
+		m_data [(int)scaleArgv.sx] = float.Parse (ss [0], CultureInfo.InvariantCulture);
+		m_data [(int)scaleArgv.sy] = float.Parse (ss [1], CultureInfo.InvariantCulture);
+		m_data [(int)scaleArgv.sz] = float.Parse (ss [2], CultureInfo.InvariantCulture);
 	}
 	public float ScaleEffectMin{
 		get{
@@ -387,9 +388,9 @@ public class itemEffect {
 		_type = EffectType.rotation;
 		m_data = new float[(int)rotationArgv._max];
 		string[] ss = speed.Split (',');
-		m_data [(int)rotationArgv.sx] = float.Parse (ss [0]);
-		m_data [(int)rotationArgv.sy] = float.Parse (ss [1]);
-		m_data [(int)rotationArgv.sz] = float.Parse (ss [2]);
+		m_data [(int)rotationArgv.sx] = float.Parse (ss [0], CultureInfo.InvariantCulture);
+		m_data [(int)rotationArgv.sy] = float.Parse (ss [1], CultureInfo.InvariantCulture);
+		m_data [(int)rotationArgv.sz] = float.Parse (ss [2], CultureInfo.InvariantCulture);
 	}
 	public float RotateEffectSpeedX{
 		get{
@@ -419,7 +420,7 @@ public class itemEffect {
 		m_data = new float[(int)minDisArgv._max];
 		// The distance is given in design units and converted by width, so it scales with the game
 		// area.
-		m_data [(int)minDisArgv.minDis] = AreaHelp.Instance.gameAreaWidth ( float.Parse (s));
+		m_data [(int)minDisArgv.minDis] = AreaHelp.Instance.gameAreaWidth ( float.Parse (s, CultureInfo.InvariantCulture));
 	}
 	public float MinDistance{
 		get{
@@ -463,9 +464,9 @@ public class itemEffect {
 		_type = EffectType.alphaDistance;
 		m_data = new float[(int)alphaDistanceArgv._max];
 		string[] ss = s.Split( ',');
-		m_data [(int)alphaDistanceArgv.dis] = AreaHelp.Instance.gameAreaWidth ( float.Parse (ss [0]));
-		m_data [(int)alphaDistanceArgv.from] = float.Parse (ss [1]) / 255;
-		m_data [(int)alphaDistanceArgv.to] = float.Parse (ss [2]) / 255;
+		m_data [(int)alphaDistanceArgv.dis] = AreaHelp.Instance.gameAreaWidth ( float.Parse (ss [0], CultureInfo.InvariantCulture));
+		m_data [(int)alphaDistanceArgv.from] = float.Parse (ss [1], CultureInfo.InvariantCulture) / 255;
+		m_data [(int)alphaDistanceArgv.to] = float.Parse (ss [2], CultureInfo.InvariantCulture) / 255;
 	}
 	public float AlpahDistanceStart{
 		get{

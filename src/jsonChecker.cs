@@ -90,6 +90,23 @@ public class jsonChecker  {
 			s_stringList = s_stringList.Replace(s, "n");
 			return true;
 		}
+		s = "\"\":n";
+		if (s_stringList.Contains (s)) {
+			s_stringList = s_stringList.Replace(s, "n");
+			return true;
+		}
+		// A string followed by ',' or ']' is an array element: a key is followed by ':' and a
+		// pair's value is collapsed above.
+		s = "\"\",";
+		if (s_stringList.Contains (s)) {
+			s_stringList = s_stringList.Replace(s, "n,");
+			return true;
+		}
+		s = "\"\"]";
+		if (s_stringList.Contains (s)) {
+			s_stringList = s_stringList.Replace(s, "n]");
+			return true;
+		}
 		
 		s = "n,n";
 		if (s_stringList.Contains (s)) {
@@ -121,11 +138,16 @@ public class jsonChecker  {
 			}
 			else{
 				// Only structural characters are kept; letters, digits and whitespace are skipped,
-				// so bare values are not seen.
+				// except that a bare value (number, true, false, null) after ':' stands as one "n".
 				char nec = s_lines[ s_currentLine][ s_currentIndex ++];
 				if( nec != ':' && nec != '"' && nec != ',' && nec != '{' &&
-				   nec != '}' && nec != '[' && nec != ']')
+				   nec != '}' && nec != '[' && nec != ']'){
+					if( s_stringList.EndsWith(":") && !char.IsWhiteSpace(nec)){
+						ch = 'n';
+						return true;
+					}
 					continue;
+				}
 				int curLen = s_stringList.Length;
 				// After a ':' followed by an opening quote, everything up to the closing quote is
 				// ignored, so symbols inside string values do not count.

@@ -77,8 +77,7 @@ public class lGameObject : MonoBehaviour
         {
             return m_alpha;
         }
-        // Setting alpha passes the value to every child and multiplies the lock sprite's alpha by
-        // it.
+        // Setting alpha passes the value to every child and to the lock sprite.
         set
         {
             m_alpha = value;
@@ -89,9 +88,7 @@ public class lGameObject : MonoBehaviour
 			}
 			if (m_lock != null) {
 				Color c = m_lock.GetComponent<SpriteRenderer> ().color;
-				// The lock's current alpha is multiplied each time, so repeated sets compound
-				// rather than replace it.
-				m_lock.GetComponent<SpriteRenderer> ().color = new Color (c.r, c.g, c.b, c.a * m_alpha);
+				m_lock.GetComponent<SpriteRenderer> ().color = new Color (c.r, c.g, c.b, m_alpha);
 			}
         }
     }
@@ -346,7 +343,7 @@ public class lGameObject : MonoBehaviour
         {
             for (int i = 0; i < m_inerObject.Length; i++)
             {
-                m_inerObject[i].GetComponent<lInerItem>().setRotationEffect(m_inerRotate, m_inerRotationX, m_inerRotationY, m_inerRotationZ, Random.Range(0, 100) * 0.03f);
+                m_inerObject[i].GetComponent<lInerItem>().setRotationEffect(m_inerRotate, m_inerRotationX, m_inerRotationY, m_inerRotationZ, Random.Range(0, 100) * m_inerRotateDelay / 100);
             }
         }
     }
@@ -363,7 +360,7 @@ public class lGameObject : MonoBehaviour
         {
             for (int i = 0; i < m_inerObject.Length; i++)
             {
-                m_inerObject[i].GetComponent<lInerItem>().setScaleEffect(m_inerScale, m_inerScaleX, m_inerScaleY, m_inerScaleZ, m_inerScaleMax, m_inerScaleMin, Random.Range(0, 100) * 0.03f);
+                m_inerObject[i].GetComponent<lInerItem>().setScaleEffect(m_inerScale, m_inerScaleX, m_inerScaleY, m_inerScaleZ, m_inerScaleMax, m_inerScaleMin, Random.Range(0, 100) * m_inerScaleDelay / 100);
             }
         }
     }
@@ -378,7 +375,7 @@ public class lGameObject : MonoBehaviour
         {
             for (int i = 0; i < m_inerObject.Length; i++)
             {
-                m_inerObject[i].GetComponent<lInerItem>().setAlphaEffect(m_inerAlpha, m_inerAlphaSpeed, m_inerAlphaMin, m_inerAlphaMax, Random.Range(0, 100) * 0.03f);
+                m_inerObject[i].GetComponent<lInerItem>().setAlphaEffect(m_inerAlpha, m_inerAlphaSpeed, m_inerAlphaMin, m_inerAlphaMax, Random.Range(0, 100) * m_inerAlphaDelay / 100);
             }
         }
     }

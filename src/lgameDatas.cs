@@ -2,6 +2,7 @@ using UnityEngine;
 using LitJson;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Singleton that loads the level list, story settings and game settings once and survives scene
@@ -160,26 +161,26 @@ public class lgameDatas : MonoBehaviour {
         string temp = getGameConfig("inerJumpDelay");
         if (temp.Length > 0)
         {
-            // float.Parse uses the current culture and throws on malformed text.
-            lGameObject.m_inerJumpDelay = float.Parse(temp);
+            // Read with a dot for the decimal point whatever the device culture; malformed text throws.
+            lGameObject.m_inerJumpDelay = float.Parse(temp, CultureInfo.InvariantCulture);
         }
 
         temp = getGameConfig("inerRotationMaxDelay");
         if (temp.Length > 0)
         {
-            lGameObject.m_inerRotateDelay = float.Parse(temp);
+            lGameObject.m_inerRotateDelay = float.Parse(temp, CultureInfo.InvariantCulture);
         }
 
         temp = getGameConfig("inerScaleMaxDelay");
         if (temp.Length > 0)
         {
-            lGameObject.m_inerScaleDelay = float.Parse(temp);
+            lGameObject.m_inerScaleDelay = float.Parse(temp, CultureInfo.InvariantCulture);
         }
 
         temp = getGameConfig("inerAlphaMaxDelay");
         if (temp.Length > 0)
         {
-            lGameObject.m_inerAlphaDelay = float.Parse(temp);
+            lGameObject.m_inerAlphaDelay = float.Parse(temp, CultureInfo.InvariantCulture);
         }
 
 		// Only the exact value "1" turns debug mode on; any other non-empty value turns it off.

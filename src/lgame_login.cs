@@ -27,6 +27,7 @@ public class lgame_login : sceneBase{
 		soundManager.StartBgMusic ("title", -1);
 		m_checking = lgameDatas.Instance.debugFlag;
 		checkList = new List<string> ();
+		checkedList = new List<string> ();
 	}
 
 	override protected void sceneUpdate(){
@@ -53,12 +54,14 @@ public class lgame_login : sceneBase{
 
 	private int checkIndex;
 	private List<string> checkList;
+	private List<string> checkedList;
 
 	/// <summary>
 	/// Any failure shows a message and ends the whole check.
 	/// </summary>
 	protected void checkSessionData(string fileName){
 		if (fileName.Length > 0) {
+			checkedList.Add(fileName);
 			
 			lgameManager.instance().showMessageBox("check fileData:" + fileName);
 			
@@ -89,9 +92,9 @@ public class lgame_login : sceneBase{
 						for(var i = 0; i < sData2.data.Length; i++){
 							 tagItem = sData2.data[i];
 							// Files named by success or failure results are queued so that linked
-							// sessions are checked too.
+							// sessions are checked too, each once.
 							if(tagItem.touchResult == sessionTarget.Result.failed || tagItem.touchResult == sessionTarget.Result.sucess){
-								if(tagItem.touchResultArgv.Length > 0){
+								if(tagItem.touchResultArgv.Length > 0 && !checkedList.Contains(tagItem.touchResultArgv)){
 									checkList.Add(tagItem.touchResultArgv);
 								}
 							}
@@ -108,8 +111,8 @@ public class lgame_login : sceneBase{
 	protected void checkSessions(){
 		//遍历资源， 查找章节引用情况
 		int count = lgameDatas.Instance.SessionCount;
-		// Queued referenced files go before the next indexed session; a file referenced twice is
-		// checked twice.
+		// Queued referenced files go before the next indexed session; a file already checked is not
+		// queued again.
 		if (checkList.Count > 0) {
 			checkSessionData(checkList[0]);
 			checkList.RemoveAt(0);

@@ -1,6 +1,7 @@
 using System;
 using LitJson;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Helpers over LitJson that swallow parse and lookup errors and return a default.
@@ -63,7 +64,7 @@ public class litJson {
         try
         {
             if (!jsData[key].IsDouble)
-                return float.Parse( (string)jsData[key] );
+                return float.Parse( (string)jsData[key], CultureInfo.InvariantCulture );
             return (float)(double)jsData[key];
         }
         catch (Exception )

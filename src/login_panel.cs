@@ -108,7 +108,7 @@ public class login_panel : MonoBehaviour {
             {
                 
                 float offy = GameTime.deltaTime * moveSpeed;
-                if (moveCh[0].anchoredPosition.y - offy * 2 < moveCh[2].localPosition.y)
+                if (moveCh[0].anchoredPosition.y - offy * 2 < moveCh[2].anchoredPosition.y)
                 {
                     moveCh[0].anchoredPosition = new Vector2(moveCh[2].anchoredPosition.x, moveCh[2].anchoredPosition.y);
                     moveCh[1].anchoredPosition = new Vector2(moveCh[2].anchoredPosition.x, moveCh[2].anchoredPosition.y);

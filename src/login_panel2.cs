@@ -204,7 +204,6 @@ public class login_panel2 : MonoBehaviour
 
     public void aboutBtnClicked()
     {
-        hideAllPanel();
         startShowPanel(m_aboutPanel);
     }
 

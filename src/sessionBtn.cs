@@ -119,11 +119,14 @@ public class sessionBtn : MonoBehaviour {
         this.opened = opened;
         startIndex = startindex;
         sessionIndex = index;
-        m_lockImage.gameObject.SetActive(false);
+        m_lockImage.gameObject.SetActive(!opened);
     }
 
     public void selected()
     {
-        m_parentPanel.selecteSession(sessionIndex, startIndex);
+        if (opened)
+        {
+            m_parentPanel.selecteSession(sessionIndex, startIndex);
+        }
     }
 }

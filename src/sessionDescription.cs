@@ -1,6 +1,7 @@
 using UnityEngine;
 using LitJson;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Reads a session file (JSON) into its sessionData: a story or a normal level, by "uiType".
@@ -265,7 +266,7 @@ public class sessionDescription {
 		string[] ss = s.Split(',');
 		float[] r = new float[ss.Length];
 		for (int i = 0; i < ss.Length; i++)
-			r[i] = float.Parse(ss[i]);
+			r[i] = float.Parse(ss[i], CultureInfo.InvariantCulture);
 		return r;
 	}
 

@@ -136,10 +136,12 @@ public class sessionIndexTarget : sessionTarget
             if (_default == sessionTarget.Result.failed)
             {
                 lgameManager.instance().LGame.GameFinish(sceneBase.callType.failed, _defaultArgv);
+                return 1;
             }
             else if (_default == sessionTarget.Result.sucess)
             {
                 lgameManager.instance().LGame.GameFinish(sceneBase.callType.success, _defaultArgv);
+                return 1;
             }
         }
 

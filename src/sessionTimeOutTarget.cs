@@ -1,4 +1,5 @@
 using LitJson;
+using System.Globalization;
 
 /// <summary>
 /// Countdown goal: "data" holds the seconds, taken from GameTime.deltaTime each update.
@@ -15,7 +16,7 @@ public class sessionTimeOutTarget : sessionTarget {
 
         string ss = (string)jsData["data"];
 
-        _argFloat = float.Parse(ss);
+        _argFloat = float.Parse(ss, CultureInfo.InvariantCulture);
     }
 
     public override int update(lgame game)

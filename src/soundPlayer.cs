@@ -120,6 +120,8 @@ public class soundPlayer : MonoBehaviour {
                         }
 
                     }
+                    else if (m_nFadeStep == 2)
+                        m_fFadeDetiel = m_fFadeOut; // the clip is over: the fade out ends next frame
                     else
                         m_bIsPlaying = false;
                 }
@@ -145,6 +147,8 @@ public class soundPlayer : MonoBehaviour {
 			// With a fade out set, stopping waits for the fade and clears any queued clip.
 			if(m_fFadeOut > 0)
 			{
+				if(m_nFadeStep != 2)
+					m_fFadeDetiel = 0;
 				m_nFadeStep = 2;
                 m_fStartFade = 0;
 				m_nextName = "";
@@ -171,6 +175,8 @@ public class soundPlayer : MonoBehaviour {
 			// request made during the fade is kept.
 			if (m_fFadeOut > 0)
             {
+                if (m_nFadeStep != 2)
+                    m_fFadeDetiel = 0;
                 m_nFadeStep = 2;
                 m_nextName = name;
                 m_nextLoop = loop;
@@ -198,6 +204,10 @@ public class soundPlayer : MonoBehaviour {
                 Player.volume = 0;
                 m_fFadeDetiel = 0;
                 m_nFadeStep = 1;
+            }
+            else
+            {
+                Player.volume = m_volume;
             }
 
             if (m_loops == 1 && m_fFadeOut > 0)

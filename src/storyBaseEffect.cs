@@ -33,6 +33,7 @@ public class storyBaseEffect
 	public storyBaseEffect(storyBaseEffect other)
 	{
 		m_type = other.effectType;
+		m_repeat = other.Repeat;
 	}
 
 	public EffectType effectType

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using LitJson;
+using System.Globalization;
 
 /// <summary>
 /// Waits for a time span; with no timeout set it is finished at once.
@@ -40,7 +41,7 @@ public class storyDelayItem : storyBaseItem {
 			// Format is "seconds[,enable]", e.g. "1.5,0" stores 1.5 but leaves the timeout off; a
 			// bad number throws.
 			string[] ss = s.Split(new char[]{','});
-			setTimeOut(float.Parse(ss[0]));
+			setTimeOut(float.Parse(ss[0], CultureInfo.InvariantCulture));
 			
 			if( (ss.Length > 1) && ss[1] == "0" ) {
 				m_bTimeOut = false;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 public class storyFadeByEffect : storyTimeEffect
 {
@@ -30,7 +31,7 @@ public class storyFadeByEffect : storyTimeEffect
 		base.initData(jsData);
 		// "alpha" is a string on a 0–255 scale, turned into 0..1. For example, "128" gives about
 		// 0.502. A missing key throws.
-		m_alpha =  float.Parse((string)jsData["alpha"]) / 0xff;
+		m_alpha =  float.Parse((string)jsData["alpha"], CultureInfo.InvariantCulture) / 0xff;
 	}
 	public override AcAction createUIEffect ()
 	{

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 public class storyMoveByEffect : storyTimeEffect
 {
@@ -38,8 +39,8 @@ public class storyMoveByEffect : storyTimeEffect
 		string pos = (string)jsData["pos"];
 		string[] poses = pos.Split(',');
 		// The offsets are converted through keepSize, so the data holds values before scaling.
-		m_posX = keepSize.screedWidth(float.Parse(poses[0]));
-		m_posY = keepSize.screenHeight(float.Parse(poses[1]));
+		m_posX = keepSize.screedWidth(float.Parse(poses[0], CultureInfo.InvariantCulture));
+		m_posY = keepSize.screenHeight(float.Parse(poses[1], CultureInfo.InvariantCulture));
 	}
 
 	public override AcAction createUIEffect ()

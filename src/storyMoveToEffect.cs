@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 public class storyMoveToEffect : storyTimeEffect
 {
@@ -37,8 +38,8 @@ public class storyMoveToEffect : storyTimeEffect
 		// parts are ignored.
 		string pos = (string)jsData["pos"];
 		string[] poses = pos.Split(',');
-		m_posX = keepSize.screenPoxX(float.Parse(poses[0]));
-		m_posY = keepSize.screedPosY(float.Parse(poses[1]));
+		m_posX = keepSize.screenPoxX(float.Parse(poses[0], CultureInfo.InvariantCulture));
+		m_posY = keepSize.screedPosY(float.Parse(poses[1], CultureInfo.InvariantCulture));
 	}
 	
 	public override AcAction createUIEffect ()

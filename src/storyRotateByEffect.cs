@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 
 /// <summary>
@@ -47,9 +48,9 @@ public class storyRotateByEffect : storyTimeEffect
 		// The values are used without conversion.
 		string rotation = (string)jsData["rotation"];
 		string[] rotations = rotation.Split(',');
-		m_x = float.Parse(rotations[0]);
-		m_y = float.Parse(rotations[1]);
-		m_z = float.Parse(rotations[2]);
+		m_x = float.Parse(rotations[0], CultureInfo.InvariantCulture);
+		m_y = float.Parse(rotations[1], CultureInfo.InvariantCulture);
+		m_z = float.Parse(rotations[2], CultureInfo.InvariantCulture);
 	}
 
 	public override AcAction createUIEffect ()

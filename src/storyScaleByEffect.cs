@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 
 /// <summary>
@@ -47,9 +48,9 @@ public class storyScaleByEffect : storyTimeEffect
 		// values are used without conversion.
 		string scale = (string)jsData["scale"];
 		string[] scales = scale.Split(',');
-		m_x = float.Parse(scales[0]);
-		m_y = float.Parse(scales[1]);
-		m_z = float.Parse(scales[2]);
+		m_x = float.Parse(scales[0], CultureInfo.InvariantCulture);
+		m_y = float.Parse(scales[1], CultureInfo.InvariantCulture);
+		m_z = float.Parse(scales[2], CultureInfo.InvariantCulture);
 	}
 
 	public override AcAction createUIEffect ()

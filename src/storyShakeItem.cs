@@ -1,9 +1,9 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 
 /// <summary>
-/// Shakes the screen; level and distance are copied by neither clone nor constructor defaults
-/// beyond their initial values.
+/// Shakes the screen panels of the listed levels by up to distance.
 /// </summary>
 public class storyShakeItem : storyDelayItem {
     public string levels = "";
@@ -14,6 +14,8 @@ public class storyShakeItem : storyDelayItem {
 	}
 	
 	public storyShakeItem( storyShakeItem other) : base(other) {
+		levels = other.levels;
+		distance = other.distance;
 	}
 	
 	public override storyBaseItem clone() {
@@ -27,7 +29,7 @@ public class storyShakeItem : storyDelayItem {
 		base.initData(jsData, onlyProcessExitKey);
 
         levels = litJson.stringValue(jsData, "level", "");
-        distance = float.Parse(litJson.stringValue(jsData, "distance", "20"));
+        distance = float.Parse(litJson.stringValue(jsData, "distance", "20"), CultureInfo.InvariantCulture);
 
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using LitJson;
+using System.Globalization;
 
 /// <summary>
 /// Shows text; keys missing from the data fall back to story config defaults unless
@@ -144,14 +145,14 @@ public class storyShowStringItem : storyUIItem {
 			// Format "r,g,b,a" in 0..255, each divided by 255, e.g. "255,128,0,255" gives (1,
 			// 0.502, 0, 1); fewer than four parts throws.
 			string[] ss = s.Split(new char[]{','});
-			setFontColor( new Color(float.Parse(ss[0])/255,float.Parse(ss[1])/255,float.Parse(ss[2])/255,float.Parse(ss[3])/255));
+			setFontColor( new Color(float.Parse(ss[0], CultureInfo.InvariantCulture)/255,float.Parse(ss[1], CultureInfo.InvariantCulture)/255,float.Parse(ss[2], CultureInfo.InvariantCulture)/255,float.Parse(ss[3], CultureInfo.InvariantCulture)/255));
 		}
 		else if( !onlyProcessExitKey ) {
 			string c = lgameDatas.Instance.getStoryConfig("textDefaultColor");
 			// Unlike the other defaults, a null config value is checked here.
 			if( c != null && c.Length > 0 ) {
 				string[] ss = c.Split(new char[]{','});
-				setFontColor( new Color(float.Parse(ss[0])/255,float.Parse(ss[1])/255,float.Parse(ss[2])/255,float.Parse(ss[3])/255));
+				setFontColor( new Color(float.Parse(ss[0], CultureInfo.InvariantCulture)/255,float.Parse(ss[1], CultureInfo.InvariantCulture)/255,float.Parse(ss[2], CultureInfo.InvariantCulture)/255,float.Parse(ss[3], CultureInfo.InvariantCulture)/255));
 			}
 		}
 	}

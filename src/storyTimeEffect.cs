@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Globalization;
 /// <summary>
 /// Base for effects that have a duration. The type stays none until a subclass sets it.
 /// </summary>
@@ -23,7 +24,7 @@ public class storyTimeEffect : storyBaseEffect
 
 	public override storyBaseEffect clone ()
 	{
-		return new storyBaseEffect (this);
+		return new storyTimeEffect (this);
 	}
 
 	public override void initData(JsonData jsData)
@@ -32,7 +33,7 @@ public class storyTimeEffect : storyBaseEffect
 		if (litJson.have(jsData, "time"))
 		{
 			// "time" must be a numeric string. Without the key the duration stays 0.
-			m_time = float.Parse((string)jsData["time"]);
+			m_time = float.Parse((string)jsData["time"], CultureInfo.InvariantCulture);
 		}
 	}
 }

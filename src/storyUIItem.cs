@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LitJson;
+using System.Globalization;
 
 /// <summary>
 /// Base for image and text commands: placement fields, their change bits, attached effects and the
@@ -106,13 +107,13 @@ public class storyUIItem : storyDelayItem {
 		if( litJson.have(jsData, "size" )) {
 			string s = (string)jsData["size"];
 			string[] ss = s.Split(new char[]{','});
-			setSize(float.Parse(ss[0]),float.Parse(ss[1]));
+			setSize(float.Parse(ss[0], CultureInfo.InvariantCulture),float.Parse(ss[1], CultureInfo.InvariantCulture));
 		}
 		
 		if( litJson.have(jsData, "pos" ) ) {
 			string s = (string)jsData["pos"];
 			string[] ss = s.Split(new char[]{','});
-			setPos(float.Parse(ss[0]),float.Parse(ss[1]));
+			setPos(float.Parse(ss[0], CultureInfo.InvariantCulture),float.Parse(ss[1], CultureInfo.InvariantCulture));
 		}
 		
 		if( litJson.have(jsData, "depth" ) ) {
@@ -122,7 +123,7 @@ public class storyUIItem : storyDelayItem {
 		if( litJson.have(jsData, "scale" ) ) {
 			string s = (string)jsData["scale"];
 			string[] ss = s.Split(new char[]{','});
-			setScale(float.Parse(ss[0]),float.Parse(ss[1]));			
+			setScale(float.Parse(ss[0], CultureInfo.InvariantCulture),float.Parse(ss[1], CultureInfo.InvariantCulture));			
 		}
 		
 		if( litJson.have(jsData, "effect" ) ) {
@@ -131,7 +132,7 @@ public class storyUIItem : storyDelayItem {
 		
 		if( litJson.have(jsData, "alpha" ) ) {
 			// Alpha is given in 0..255 and stored in 0..1, e.g. "128" gives about 0.502.
-			setAlpha(float.Parse((string)jsData["alpha"])/255);
+			setAlpha(float.Parse((string)jsData["alpha"], CultureInfo.InvariantCulture)/255);
 		}
 	}
 	

@@ -72,11 +72,11 @@ public class tackTouchPanel : MonoBehaviour,IPointerDownHandler,IPointerUpHandle
 
 	public virtual void OnPointerUp (UnityEngine.EventSystems.PointerEventData eventData)
 	{
-		longTouched = false;
 		m_nTouchCount --;
 		// A release is handled only when the last pointer lifts: under 0.5 seconds counts as a
 		// tap, 0.5 seconds or more ends a long touch.
 		if (m_nTouchCount == 0) {
+			longTouched = false;
 			if (m_touchValied && clickedDelegate != null && m_touchTime < 0.5f) {
 				clickedDelegate ();
 			}

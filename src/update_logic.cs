@@ -200,7 +200,7 @@ public class update_logic : MonoBehaviour
 		
 		if(str.Length == 0){
 			//这种情况出现的几率很小
-			dlServerMap(true);
+			dlServerMap(false);
 			return;
 		}
 		
@@ -217,7 +217,7 @@ public class update_logic : MonoBehaviour
 		string channelString = unityGameConfig.instance.Channel;
 
 		string platformChannel = channelString;
-		platformChannel += "_android";
+		platformChannel += Application.platform == RuntimePlatform.IPhonePlayer ? "_ios" : "_android";
 		string combileChannel = platformChannel + "_" + unityGameConfig.instance.AppVersion;
 		
 		string serverId = litJson.stringValue(json,combileChannel,string.Empty);
@@ -283,7 +283,7 @@ public class update_logic : MonoBehaviour
 	void dlServerListSucc(){
 		string str = FileUtil.instance.readData(localServerList);
 		if(str.Length == 0){
-			dlServerList(true);
+			dlServerList(false);
 			return;
 		}
 		
@@ -582,6 +582,16 @@ public class update_logic : MonoBehaviour
 	}
 
 	public void dlPack(bool newStart = false){
+		if(newStart)
+			m_serverDlTimes = 0;
+		else
+			m_serverDlTimes++;
+
+		if(m_serverDlTimes > 5)	{
+			dlPackFailed();
+			return;
+		}
+
 		localPack = FileUtil.instance.pathCat(FileUtil.instance.writablePath(),localFileName(litJson.stringValue(m_versionDlInfo,"name",string.Empty)));
 
 		string url = string.Format(gameRunTimeConfig.instance.getStringConfig("resource_url",string.Empty),resExt,litJson.stringValue(m_versionDlInfo,"name",string.Empty));

@@ -122,8 +122,9 @@ public class LgameTests
     [Fact]
     public void timeOutAndOutAreaGoalsEndTheLevel()
     {
-        // Success goes on to the next session of the index; failure plays the same one again.
-        play(level("t", """{"type":"time_out","data":"0.3","ret":"success"}"""));
+        // Success goes on to the next session of the index; failure plays the same one again. The
+        // time is read with its dot under a culture that writes a comma.
+        TestHost.withCommaDecimals(() => play(level("t", """{"type":"time_out","data":"0.3","ret":"success"}""")));
         TestHost.run("wait 0.1");
         Assert.Equal("t", title());
         TestHost.run("wait 0.3");

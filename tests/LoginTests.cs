@@ -70,6 +70,12 @@ public class LoginTests
         Assert.Equal(0, lgameManager.instance().SessionIndex);
         // A story reached by a reload becomes the index to continue from.
         Assert.Equal(0, lgameManager.instance().m_gameContinueIndex);
+
+        // A chapter not reached yet shows its lock and opens nothing.
+        startWithProgress(0, 0);
+        shown = TestHost.run(toMenu + "\nclick selectBtn\nwait 1.2\nclick sessionBtn(Clone) 2\nwait 1.2\nshow");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(shown, "\\block pos"));
+        Assert.Null(GameObject.Find("sureNote"));
     }
 
     [Fact]
@@ -104,6 +110,7 @@ public class LoginTests
     [Theory]
     [InlineData(null, "no error")]
     [InlineData("{\n\"uiType\":\"normal\"\n\"title\":\"x\"\n}", "file:level1\nline:3 之前缺少结束符号")]
+    [InlineData("{\"uiType\":\"normal\",\"data\":[{\"type\":\"stringItem\",\"id\":\"a\",\"touchResult\":\"success,level1\"}]}", "no error")]
     public void checkReportsThroughTheMessageBox(string level1, string message)
     {
         TestHost.prepare();
@@ -133,6 +140,18 @@ public class LoginTests
         Assert.InRange(bg.volume, 0.3f, 0.7f);
         TestHost.run("wait 0.3");
         Assert.False(bg.isPlaying);
+
+        // Played again without a fade-in: full volume. Two passes of 0.1 s in frames of 0.04 s, the
+        // last fading out from 0.05 s; a tune asked for in that fade follows it.
+        GameTime.timeScale = 1.2f;
+        soundManager.setBgPlayerFadeEffect(0, 0.05f);
+        soundManager.StartBgMusic("title", 2);
+        Assert.Equal(1, bg.volume);
+        TestHost.run("wait 0.17");
+        soundManager.StartBgMusic("story_music");
+        TestHost.run("wait 0.1");
+        Assert.Equal("story_music", bg.clip.name);
+        Assert.True(bg.isPlaying);
     }
 
     [Theory]
@@ -163,7 +182,7 @@ public class LoginTests
         TestHost.prepare();
         write("index.txt", "story1\n\n level1 \r\n");
         write("gameConfig.txt", config + "\ninerJumpDelay:0.25\nkey:a:b\nkey:c");
-        TestHost.load("lgame_login");
+        TestHost.withCommaDecimals(() => TestHost.load("lgame_login"));
         lgameDatas d = lgameDatas.Instance;
 
         Assert.Equal(2, d.SessionCount);
@@ -182,6 +201,8 @@ public class LoginTests
 
     [Theory]
     [InlineData("{\"a\":\"b\",\n\"c\":[{\"d\":\"e\"},{}]}", "success")]
+    [InlineData("{\"a\": 1,\n\"b\":true,\"c\":null}", "success")]
+    [InlineData("{\"a\":[\"b\",\"c\"],\"d\":[\"e\"]}", "success")]
     [InlineData("{\n\"a\":\"b\",\n}", "line:3 之前多余的结束符号")]
     [InlineData("{\n\"a\":{\"b\":\"c\"}\n}", "line:2 错误的符号:{")]
     [InlineData("{\"a\":\"b\"", "未知错误{n")]

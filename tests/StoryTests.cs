@@ -187,6 +187,8 @@ public class StoryTests
             "{'type':'show_image','name':'ft'," + c + "[{'type':'fadeTo','time':'1','alpha':'0'}]}," +
             "{'type':'show_image','name':'fb'," + c + "[{'type':'fadeBy','time':'1','alpha':'-51'}]}," +
             "{'type':'show_image','name':'q'," + c + "[{'type':'queue','effect':[{'type':'delay','time':'1'},{'type':'moveBy','time':'0.5','pos':'0,100'}]}]}," +
+            "{'type':'show_image','name':'lf'," + c + "[{'type':'moveBy','time':'0.01','pos':'10,0','repeat':'5'}]}," +
+            "{'type':'show_image','name':'nq'," + c + "[{'type':'queue','repeat':'2','effect':[{'type':'queue','effect':[{'type':'moveBy','time':'0.1','pos':'0,10'}]}]}]}," +
             hold + ",{'type':'show_image','name':'au'," + c + "[{'type':'audio','name':'touch'}]}," + hold);
 
         string s = TestHost.run("wait 0.4\nshow");
@@ -202,6 +204,9 @@ public class StoryTests
         near(0, vec(line(s, "ft"), "color")[3]);
         near(0.8f, vec(line(s, "fb"), "color")[3]);
         Assert.Equal(new float[] { 0, 100, 0 }, vec(line(s, "q"), "pos"));
+        // Loops shorter than a frame each move on; a queue inside a repeated queue runs once a loop.
+        Assert.Equal(new float[] { 50, 0, 0 }, vec(line(s, "lf"), "pos"));
+        Assert.Equal(new float[] { 0, 20, 0 }, vec(line(s, "nq"), "pos"));
 
         s = TestHost.run(tap + "\nwait 0.04\nshow");
         Assert.NotNull(line(s, "au"));

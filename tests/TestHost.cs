@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -59,6 +60,26 @@ public static class TestHost
         string r = s_output.ToString();
         s_output.GetStringBuilder().Clear();
         return r;
+    }
+
+    /// <summary>
+    /// Runs the action under a culture that writes decimals with a comma, as a phone's may.
+    /// </summary>
+    public static void withCommaDecimals(Action action)
+    {
+        CultureInfo old = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = old;
+        }
     }
 
     static string sources([CallerFilePath] string file = "")

@@ -145,15 +145,20 @@ public class UpdateTests : IDisposable
         Assert.DoesNotContain("gui button: retry", shown);
     }
 
-    [Fact]
-    public void noPackNewerThanLocalFinishesWithoutDownload()
+    // A pack no newer than the local one is not fetched; one that keeps failing to download is tried,
+    // then given up.
+    [Theory]
+    [InlineData("1", "pack2.zip")]
+    [InlineData("2", "missing.zip")]
+    public void updateFinishesWithoutAPackItCannotUse(string version, string name)
     {
-        File.WriteAllText(Path.Combine(m_serverDir, "update", "patch.json"), "{\"patches\": [], \"packs\": {\"version\": \"1\", \"name\": \"pack2.zip\"}}");
+        File.WriteAllText(Path.Combine(m_serverDir, "update", "patch.json"), "{\"patches\": [], \"packs\": {\"version\": \"" + version + "\", \"name\": \"" + name + "\"}}");
         startServer();
         startScene(m_port);
 
         string shown = waitFor("gui label: update finish");
+        Assert.Contains("gui label: update finish", shown);
         Assert.Contains("res:1", shown);
-        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "pack2.zip")));
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, name)));
     }
 }
