@@ -547,7 +547,7 @@ public class update_logic : MonoBehaviour
 	
 	void dlResVersionFailed(string error = ""){
 		m_step = update_step.ask_retry_server;
-		m_scene.askReDLPack(error);
+		m_scene.askReDLResVersion(error);
 	}
 	
 	void checkResUpdate () {

@@ -117,6 +117,7 @@ public class UpdateTests : IDisposable
     [Theory]
     [InlineData("_servermap.json", "{\"other_android\": \"local\"}", "servermap dl failed:channel not in")]
     [InlineData("local.json", "{\"patch_url\": \"a\", \"ver_url\": \"a\", \"resource_url\": \"a\", \"charge_url\": \"a\", \"platform_url\": \"a\"}", "server list dl failed:not fill")]
+    [InlineData("../update/patch.json", "{\"packs\": {}}", "resversion dl failed:{\"packs\": {}}")]
     public void serverFileWithoutWhatItNeedsAsksToRetry(string file, string content, string label)
     {
         File.WriteAllText(Path.Combine(m_serverDir, "serverlist", file), content);
