@@ -13,7 +13,7 @@ public class ResourceManager
         get
         {
             if (_instance == null)
-                _instance = new ResourceManager(); ;
+                _instance = new ResourceManager();
 
             return _instance;
         }

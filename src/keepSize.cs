@@ -92,13 +92,13 @@ public class keepSize : MonoBehaviour
             // and may stretch. Example: on a 1080x1920 screen, WIDTH gives 1080/640 = 1.6875 on
             // both axes.
             case keepType.WIDTH:
-                rt.localScale = new Vector3((float)Screen.width / m_designWidth, (float)Screen.width / m_designWidth, 1.0f);
+                rt.localScale = new Vector3(Screen.width / m_designWidth, Screen.width / m_designWidth, 1.0f);
                 break;
             case keepType.HEIGHT:
-                rt.localScale = new Vector3((float)Screen.height / m_designHeight, (float)Screen.height / m_designHeight, 1.0f);
+                rt.localScale = new Vector3(Screen.height / m_designHeight, Screen.height / m_designHeight, 1.0f);
                 break;
             case keepType.FILL_SCREEN:
-                rt.localScale = new Vector3((float)Screen.width / m_designWidth, (float)Screen.height / m_designHeight, 1.0f);
+                rt.localScale = new Vector3(Screen.width / m_designWidth, Screen.height / m_designHeight, 1.0f);
                 break;
         }        
 
@@ -178,11 +178,11 @@ public class keepSize : MonoBehaviour
         float scale = 1.0f;
         if (type == keepType.HEIGHT)
         {
-            scale = (float)Screen.height / m_designHeight;
+            scale = Screen.height / m_designHeight;
         }
         else
         {
-            scale = (float)Screen.width / m_designWidth;
+            scale = Screen.width / m_designWidth;
         }
 
         return -m_designWidth * scale / 2 + x * scale;
@@ -201,11 +201,11 @@ public class keepSize : MonoBehaviour
         float scale = 1.0f;
         if (type == keepType.WIDTH)
         {
-            scale = (float)Screen.width / m_designWidth;
+            scale = Screen.width / m_designWidth;
         }
         else
         {
-            scale = (float)Screen.height / m_designHeight;
+            scale = Screen.height / m_designHeight;
         }
 
         return -m_designHeight * scale / 2 + y * scale;
@@ -224,11 +224,11 @@ public class keepSize : MonoBehaviour
         float scale = 1.0f;
         if (type == keepType.HEIGHT)
         {
-            scale = (float)Screen.height / m_designHeight;
+            scale = Screen.height / m_designHeight;
         }
         else
         {
-            scale = (float)Screen.width / m_designWidth;
+            scale = Screen.width / m_designWidth;
         }
 
         return w * scale;
@@ -244,11 +244,11 @@ public class keepSize : MonoBehaviour
         float scale = 1.0f;
         if (type == keepType.WIDTH)
         {
-            scale = (float)Screen.width / m_designWidth;
+            scale = Screen.width / m_designWidth;
         }
         else
         {
-            scale = (float)Screen.height / m_designHeight;
+            scale = Screen.height / m_designHeight;
         }
 
         return h * scale;

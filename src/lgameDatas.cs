@@ -274,8 +274,7 @@ public class lgameDatas : MonoBehaviour {
         object f = Resources.Load(ResourceManager.Instance.getSoundPath(fileName));
         if (f != null)
         {
-            AudioClip r =(f as AudioClip);
-            return r;
+            return f as AudioClip;
         }
         return null;
     }

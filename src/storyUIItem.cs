@@ -127,7 +127,7 @@ public class storyUIItem : storyDelayItem {
 		}
 		
 		if( litJson.have(jsData, "effect" ) ) {
-			initEffects((JsonData)jsData["effect"]);
+			initEffects(jsData["effect"]);
 		}
 		
 		if( litJson.have(jsData, "alpha" ) ) {
