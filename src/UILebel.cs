@@ -18,7 +18,7 @@ public class UILebel : UIBaseItem
     /// Seconds per character for the one-by-one reveal; startItem may replace it from the story
     /// config key "textOneByOneDelay".
     /// </summary>
-    protected float s_labelDelay = 0.15f;
+    protected float m_labelDelay = 0.15f;
 
     protected Color m_color = Color.black;
 
@@ -50,7 +50,7 @@ public class UILebel : UIBaseItem
         {
             // Total reveal time scales with length: 20 characters at 0.15 s gives 3 s. An empty
             // string gives 0, so updateItem never enters the reveal.
-            m_showDuration = s.Length * s_labelDelay;
+            m_showDuration = s.Length * m_labelDelay;
             m_showDetale = 0;
             // Clears the visible text so the reveal starts from the first character.
             m_Text.text = "";
@@ -69,10 +69,10 @@ public class UILebel : UIBaseItem
         m_string += s;
         if (m_showOneByOne)
         {
-            m_showDuration = m_string.Length * s_labelDelay;
+            m_showDuration = m_string.Length * m_labelDelay;
             // Elapsed time is set to match what is already visible, so 10 shown characters at 0.15
             // s resume at 1.5 s.
-            m_showDetale = m_Text.text.Length * s_labelDelay;
+            m_showDetale = m_Text.text.Length * m_labelDelay;
         }
         else
         {
@@ -117,7 +117,7 @@ public class UILebel : UIBaseItem
         {
             // float.Parse throws on a non-numeric config value; null or empty keeps the default
             // delay.
-            s_labelDelay = float.Parse(ds, CultureInfo.InvariantCulture);
+            m_labelDelay = float.Parse(ds, CultureInfo.InvariantCulture);
         }
     }
     protected override void updateItem()

@@ -121,46 +121,46 @@ public class itemEffect {
 			float posX = objTransform.localPosition.x;
 			float posY = objTransform.localPosition.y;
 			
-			float sx0 = 0;
-			float sy0 = 0;
+			float minPos = 0;
+			float maxPos = 0;
 			float speedTmp = 0;
 			// Reverse before stepping when already at or past the end moving outward, then clamp
 			// an overshoot to the exact endpoint so the object never leaves the segment.
 			if( Mathf.Abs( MoveEffectSpeedX) > Mathf.Abs( MoveEffectSpeedY)){
 				speedTmp = MoveEffectSpeedX;
 				if( MoveEffectPosX0 < MoveEffectPosX1){
-					sx0 = MoveEffectPosX0;
-					sy0 = MoveEffectPosX1;
-					if( (posX <= sx0 && speedTmp < 0) || (posX >= sy0 && speedTmp > 0)){
+					minPos = MoveEffectPosX0;
+					maxPos = MoveEffectPosX1;
+					if( (posX <= minPos && speedTmp < 0) || (posX >= maxPos && speedTmp > 0)){
 						// Both speeds flip together so the path stays on the same line.
 						m_data[(int)moveArgv.sx] *= -1;
 						m_data[(int)moveArgv.sy] *= -1;
 					}
 					posX += GameTime.deltaTime * MoveEffectSpeedX;
 					posY += GameTime.deltaTime * MoveEffectSpeedY;
-					if( posX < sx0){
+					if( posX < minPos){
 						posX = MoveEffectPosX0;
 						posY = MoveEffectPosY0;
 					}
-					else if( posX > sy0){
+					else if( posX > maxPos){
 						posX = MoveEffectPosX1;
 						posY = MoveEffectPosY1;
 					}
 				}
 				else{
-					sx0 = MoveEffectPosX1;
-					sy0 = MoveEffectPosX0;
-					if( (posX <= sx0 && speedTmp < 0) || (posX >= sy0 && speedTmp > 0)){
+					minPos = MoveEffectPosX1;
+					maxPos = MoveEffectPosX0;
+					if( (posX <= minPos && speedTmp < 0) || (posX >= maxPos && speedTmp > 0)){
 						m_data[(int)moveArgv.sx] *= -1;
 						m_data[(int)moveArgv.sy] *= -1;
 					}
 					posX += GameTime.deltaTime * MoveEffectSpeedX;
 					posY += GameTime.deltaTime * MoveEffectSpeedY;
-					if( posX < sx0){
+					if( posX < minPos){
 						posX = MoveEffectPosX1;
 						posY = MoveEffectPosY1;
 					}
-					else if( posX > sy0){
+					else if( posX > maxPos){
 						posX = MoveEffectPosX0;
 						posY = MoveEffectPosY0;
 					}
@@ -169,37 +169,37 @@ public class itemEffect {
 			else{
 				speedTmp = MoveEffectSpeedY;
 				if( MoveEffectPosY0 < MoveEffectPosY1){
-					sx0 = MoveEffectPosY0;
-					sy0 = MoveEffectPosY1;
-					if( (posY <= sx0 && speedTmp < 0) || (posY >= sy0 && speedTmp > 0)){
+					minPos = MoveEffectPosY0;
+					maxPos = MoveEffectPosY1;
+					if( (posY <= minPos && speedTmp < 0) || (posY >= maxPos && speedTmp > 0)){
 						m_data[(int)moveArgv.sx] *= -1;
 						m_data[(int)moveArgv.sy] *= -1;
 					}
 					posX += GameTime.deltaTime * MoveEffectSpeedX;
 					posY += GameTime.deltaTime * MoveEffectSpeedY;
-					if( posY < sx0){
+					if( posY < minPos){
 						posX = MoveEffectPosX0;
 						posY = MoveEffectPosY0;
 					}
-					else if( posY > sy0){
+					else if( posY > maxPos){
 						posX = MoveEffectPosX1;
 						posY = MoveEffectPosY1;
 					}
 				}
 				else{
-					sx0 = MoveEffectPosY1;
-					sy0 = MoveEffectPosY0;
-					if( (posY <= sx0 && speedTmp < 0) || (posY >= sy0 && speedTmp > 0)){
+					minPos = MoveEffectPosY1;
+					maxPos = MoveEffectPosY0;
+					if( (posY <= minPos && speedTmp < 0) || (posY >= maxPos && speedTmp > 0)){
 						m_data[(int)moveArgv.sx] *= -1;
 						m_data[(int)moveArgv.sy] *= -1;
 					}
 					posX += GameTime.deltaTime * MoveEffectSpeedX;
 					posY += GameTime.deltaTime * MoveEffectSpeedY;
-					if( posY < sx0){
+					if( posY < minPos){
 						posX = MoveEffectPosX1;
 						posY = MoveEffectPosY1;
 					}
-					else if( posY > sy0){
+					else if( posY > maxPos){
 						posX = MoveEffectPosX0;
 						posY = MoveEffectPosY0;
 					}
